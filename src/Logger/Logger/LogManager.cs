@@ -47,7 +47,7 @@ namespace Torritix.Asimov.Logger
                 foreach (var logAppender in logAppenderArray)
                 {
                     repository.RemoveAppender(logAppender.BaseAppender);
-                    logAppender.OnLoad();
+                    logAppender.BaseAppender.Close();
                 }
             }
             catch(Exception)

@@ -51,31 +51,15 @@ namespace Torritix.Asimov.Logger
 
         public LoggingEvent(LogLevel level, object message, Exception exception, string loggerName, ILogPropertyDictionary properties)
         {
-            PropertiesDictionary propertiesDictionary;
+            _LoggingEvent = new Log4NetLoggingEvent(typeof(LoggingEvent), null, loggerName, level.BaseLevel, message, exception);
 
             if (properties != null)
             {
-                propertiesDictionary = new PropertiesDictionary();
-
                 foreach (var keyValue in properties)
                 {
-                    propertiesDictionary[keyValue.Key] = keyValue.Value;
+                    _LoggingEvent.Properties[keyValue.Key] = keyValue.Value;
                 }
             }
-            else
-            {
-                propertiesDictionary = null;
-            }
-
-            _LoggingEvent = new Log4NetLoggingEvent(new log4net.Core.LoggingEventData
-                                                    {
-                                                        TimeStampUtc = DateTime.UtcNow,
-                                                        Level = level.BaseLevel,
-                                                        Message = message != null ? message.ToString() : null,
-                                                        ExceptionString = exception != null ? exception.ToString() : null,
-                                                        LoggerName = loggerName,
-                                                        Properties = propertiesDictionary,
-                                                    });
         }
 
         internal LoggingEvent(Log4NetLoggingEvent loggingEvent)

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Torritix.Asimov.Logger
+{
+    public interface ILogPropertyDictionary : IDictionary<string, object>
+    {
+    }
+}
