@@ -34,10 +34,9 @@ namespace Torritix.Asimov.Logger.Tests
             }
         }
 
-        private static string LogToFile(LogLayout layout, Action<ILog> log)
+        private static string LogToFile(FileAppender appender, Action<ILog> log)
         {
-            string path = Path.GetTempFileName();
-            var appender = new FileAppender { File = path, AppendToFile = false, Layout = layout };
+            string path = appender.File;
             LogManager.Configure(ASSEMBLY, appender);
             try
             {
@@ -48,6 +47,11 @@ namespace Torritix.Asimov.Logger.Tests
                 LogManager.RemoveAppender(ASSEMBLY, appender);
             }
             return File.ReadAllText(path);
+        }
+
+        private static string LogToFile(LogLayout layout, Action<ILog> log)
+        {
+            return LogToFile(new FileAppender { File = Path.GetTempFileName(), AppendToFile = false, Layout = layout }, log);
         }
 
         private static void LogEveryLevel(ILog log)
@@ -202,6 +206,40 @@ namespace Torritix.Asimov.Logger.Tests
             {
                 LogManager.RemoveAppender(ASSEMBLY, appender);
             }
+        }
+
+        [Fact]
+        public void XmlFileStaysOneDocumentAcrossExceptionsAndRuns()
+        {
+            string path = Path.GetTempFileName();
+            Func<FileAppender> xmlAppender = () => new FileAppender
+            {
+                File = path,
+                Layout = new XmlLayout(e => new XElement("event", e.Level + " " + e.Message + " " + (e.ExceptionObject == BOOM))) { Root = new XElement("log") },
+            };
+
+            var firstRun = XDocument.Parse(LogToFile(xmlAppender(), log =>
+            {
+                log.Info("one");
+                log.Error("two", BOOM);
+            }));
+            var secondRun = XDocument.Parse(LogToFile(xmlAppender(), log => log.Warn("three")));
+
+            Assert.Equal(new[] { "INFO one False", "ERROR two True" }, firstRun.Root.Elements("event").Select(e => e.Value));
+            Assert.Equal(new[] { "INFO one False", "ERROR two True", "WARN three False" }, secondRun.Root.Elements("event").Select(e => e.Value));
+        }
+
+        [Fact]
+        public void LogLevelsEqualAndRankByValue()
+        {
+            var levels = new[] { LogLevel.Warn, LogLevel.Off, LogLevel.Debug, LogLevel.Fatal, LogLevel.All, LogLevel.Error, LogLevel.Info };
+            Array.Sort(levels);
+            var read = new LoggingEvent(LogLevel.Error, "message", null, "Levels", null).Level;
+
+            Assert.Equal("ALL DEBUG INFO WARN ERROR FATAL OFF", string.Join(" ", levels.Select(level => level.ToString())));
+            Assert.True(LogLevel.Error.Equals(read) && read.Equals(LogLevel.Error));
+            Assert.False(LogLevel.Error.Equals(LogLevel.Warn));
+            Assert.True(read.CompareTo(LogLevel.Warn) > 0);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Torritix.Asimov.Logger
 
         public override bool Equals(object obj)
         {
-            return _Level.Equals(obj);
+            return _Level.Equals((obj as LogLevel)?.BaseLevel);
         }
 
         public override int GetHashCode()
@@ -61,7 +61,7 @@ namespace Torritix.Asimov.Logger
 
         public int CompareTo(object obj)
         {
-            return _Level.CompareTo(obj);
+            return _Level.CompareTo((obj as LogLevel)?.BaseLevel);
         }
 
         public override string ToString()

@@ -1,3 +1,4 @@
+using Torritix.Asimov.Logger.Log4NetLib.Appender;
 using AppenderSkeleton = log4net.Appender.AppenderSkeleton;
 
 namespace Torritix.Asimov.Logger.Appender
@@ -41,6 +42,7 @@ namespace Torritix.Asimov.Logger.Appender
         public FileAppender()
             : this(new log4net.Appender.FileAppender())
         {
+            _Appender.LockingModel = new SeekableLock();
         }
 
         internal FileAppender(log4net.Appender.FileAppender appender)

@@ -21,6 +21,7 @@ namespace Torritix.Asimov.Logger.Log4NetLib.Layout
         public XmlPatternLayout(Func<log4net.Core.LoggingEvent, XElement> format)
         {
             _Format = format;
+            IgnoresException = false;
         }
 
         public override void ActivateOptions()
