@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,7 @@ using System.Xml.Linq;
 using Torritix.Asimov.Logger.Appender;
 using Torritix.Asimov.Logger.Filter;
 using Torritix.Asimov.Logger.Layout;
+using Microsoft.Win32;
 using Xunit;
 using Log4NetLoggingEvent = log4net.Core.LoggingEvent;
 
@@ -240,6 +242,29 @@ namespace Torritix.Asimov.Logger.Tests
             Assert.True(LogLevel.Error.Equals(read) && read.Equals(LogLevel.Error));
             Assert.False(LogLevel.Error.Equals(LogLevel.Warn));
             Assert.True(read.CompareTo(LogLevel.Warn) > 0);
+        }
+
+        [Fact]
+        public void ServiceVersionIsTheProductVersionOfTheServiceImage()
+        {
+            const string SERVICE_KEY = "SYSTEM\\CurrentControlSet\\Services\\TorritixClientManagementService";
+            string image = typeof(LoggerTests).Assembly.Location;
+            string productVersion = FileVersionInfo.GetVersionInfo(image).ProductVersion;
+
+            Assert.Null(LoggingEvent.ServiceVersion);
+            using (RegistryKey serviceKey = Registry.LocalMachine.CreateSubKey(SERVICE_KEY))
+            {
+                serviceKey.SetValue("ImagePath", "\"" + image + "\"");
+            }
+            try
+            {
+                Assert.NotEmpty(productVersion);
+                Assert.Equal(productVersion, LoggingEvent.ServiceVersion);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(SERVICE_KEY);
+            }
         }
     }
 }
