@@ -23,7 +23,11 @@ namespace Torritix.Asimov.Logger.Tests
 
         private static Log4NetLoggingEvent[] LogToMemory(Action<ILog> log)
         {
-            var appender = new MemoryAppender();
+            return LogToMemory(new MemoryAppender(), log);
+        }
+
+        private static Log4NetLoggingEvent[] LogToMemory(MemoryAppender appender, Action<ILog> log)
+        {
             LogManager.Configure(ASSEMBLY, appender);
             try
             {
@@ -197,17 +201,10 @@ namespace Torritix.Asimov.Logger.Tests
             var appender = new MemoryAppender();
             appender.Filters.Add(new LevelMatchFilter { LogLevelToMatch = LogLevel.Error });
             appender.Filters.Add(new LevelRangeFilter { LogLevelMin = LogLevel.Debug, LogLevelMax = LogLevel.Info });
-            LogManager.Configure(ASSEMBLY, appender);
-            try
-            {
-                LogEveryLevel(LOG);
 
-                Assert.Equal(new[] { "DEBUG", "DEBUG", "INFO", "INFO", "ERROR", "ERROR" }, LogManager.GetMemoryAppender(ASSEMBLY).GetEvents().Select(e => e.Level.Name));
-            }
-            finally
-            {
-                LogManager.RemoveAppender(ASSEMBLY, appender);
-            }
+            var events = LogToMemory(appender, LogEveryLevel);
+
+            Assert.Equal(new[] { "DEBUG", "DEBUG", "INFO", "INFO", "ERROR", "ERROR" }, events.Select(e => e.Level.Name));
         }
 
         [Fact]
