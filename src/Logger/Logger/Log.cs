@@ -1,6 +1,5 @@
 using System;
 using log4net;
-using log4net.Core;
 using ILog = Torritix.Asimov.Logger.ILog;
 
 namespace Torritix.Asimov.Logger
@@ -13,7 +12,7 @@ namespace Torritix.Asimov.Logger
         {
             get
             {
-                return ((ILoggerWrapper)_Log).Logger.Name;
+                return _Log.Logger.Name;
             }
         }
 
@@ -72,22 +71,22 @@ namespace Torritix.Asimov.Logger
 
         bool ILogCustom.IsCustomEnabled(LogLevel level)
         {
-            return ((ILoggerWrapper)_Log).Logger.IsEnabledFor(level.BaseLevel);
+            return _Log.Logger.IsEnabledFor(level.BaseLevel);
         }
 
         void ILogCustom.Custom(LogLevel level, object message)
         {
-            ((ILoggerWrapper)_Log).Logger.Log(typeof(Log), level.BaseLevel, message, null);
+            _Log.Logger.Log(typeof(Log), level.BaseLevel, message, null);
         }
 
         void ILogCustom.Custom(LogLevel level, object message, Exception exception)
         {
-            ((ILoggerWrapper)_Log).Logger.Log(typeof(Log), level.BaseLevel, message, exception);
+            _Log.Logger.Log(typeof(Log), level.BaseLevel, message, exception);
         }
 
         void ILogCustom.Custom(LoggingEvent loggingEvent)
         {
-            ((ILoggerWrapper)_Log).Logger.Log(loggingEvent.BaseLoggingEvent);
+            _Log.Logger.Log(loggingEvent.BaseLoggingEvent);
         }
 
         public void Debug(object message)
