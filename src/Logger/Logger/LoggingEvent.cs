@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Log4NetLoggingEvent = log4net.Core.LoggingEvent;
-using log4net.Util;
 using Microsoft.Win32;
 
 namespace Torritix.Asimov.Logger
@@ -30,9 +29,7 @@ namespace Torritix.Asimov.Logger
                 {
                     try
                     {
-                        string serviceName = string.Empty;
-
-                        serviceName = "TorritixClientManagementService";
+                        string serviceName = "TorritixClientManagementService";
 
                         RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(REGISTRY_PATH_FOR_SERVICE_LIST);
                         if (registryKey != null)
