@@ -42,11 +42,11 @@ namespace Torritix.Asimov.Logger
             try
             {
                 var hierarchy = (Hierarchy)log4net.LogManager.GetRepository();
-                var repository = hierarchy.Root;
+                var root = hierarchy.Root;
 
                 foreach (var logAppender in logAppenderArray)
                 {
-                    repository.RemoveAppender(logAppender.BaseAppender);
+                    root.RemoveAppender(logAppender.BaseAppender);
                     logAppender.BaseAppender.Close();
                 }
             }
